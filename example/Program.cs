@@ -43,6 +43,18 @@ public static class Program
 			g.AddComponent<Collider> ();
 		});
 		Engine.Prefab ("MazeUp", g => g.AddComponent<OnMazeLift> ());
+		Engine.Prefab ("Destination", g => g.AddComponent<OnDestination> ());
+		Engine.Prefab ("DiamondRed", g => g.AddComponent<OnDiamond> ());
+		Engine.Prefab ("DiamondBlue", g => g.AddComponent<OnDiamond> ());
+		Engine.Prefab ("GameManager", g => {
+			g.AddComponent<GameManager> ();
+			// A child, so that it starts once the GameManager it looks up exists.
+			GameObject fail = new GameObject ("FailTrigger");
+			fail.transform.parent = g.transform;
+			fail.transform.position = new Vector3 (0, -5, 0);
+			fail.AddComponent<OnTriggerFail> ();
+		});
+		Engine.Prefab ("PausePage", PausePage);
 		Application.LoadLevel ("Menu");
 		Engine.Frame ();
 	}
@@ -156,6 +168,20 @@ public static class Program
 		At (f.rateText, 0.02f, 0.8f);
 		foreach (GameObject banner in new [] { f.levelComObj, f.levelFailObj, f.levelWinObj, f.rateBtn.gameObject, f.rateText.gameObject })
 			banner.SetActive (false);
+	}
+
+	static void PausePage (GameObject page)
+	{
+		PausePage p = Fill (page.AddComponent<PausePage> (), page.transform);
+		Children (p.homeText, p.homeBtn, p.soundText, p.SoundBtn, p.retryText, p.RetryBtn);
+		Fill (p.soundText.gameObject.AddComponent<SoundOnOff> (), null);
+		p.homeText.text = "HOME";
+		p.retryText.text = "RETRY";
+		At (p.boxGui, 0.3f, 0.3f);
+		At (p.homeBtn, 0.05f, 0.6f);
+		At (p.RetryBtn, 0.37f, 0.6f);
+		At (p.SoundBtn, 0.69f, 0.6f);
+		At (p.closeBtn, 0.9f, 0.9f);
 	}
 
 	/// <summary>

@@ -70,16 +70,31 @@ public class LevelFail : MonoBehaviour {
 		
 		LevelLoader.islevelLoaded=false;
 		
-		ShowFailResult();
+		// OnDestination saves "LCom" and OnTriggerFail "LFail"; level 10 is the last.
+		if(PlayerPrefs.GetString("LevelStatus")=="LCom" && PlayerPrefs.GetInt("Level")==10)
+		{
+			ShowWinResult();
+			levelWinObj.SetActive(true);
+		}
+		else if(PlayerPrefs.GetString("LevelStatus")=="LCom")
+		{
+			ShowComResult();
+			levelComObj.SetActive(true);
+		}
+		else
+		{
+			ShowFailResult();
+			levelFailObj.SetActive(true);
+		}
 		
 		// This must be set before TweenTitle, which tweens PlayGui to this x.
 		playXVal=0.725f;
 		
 		TitleTextXVal=0.32f;
 		
-		levelFailObj.SetActive(true);
-		
 		SetMenu();
+		
+		ShowRateMeText();
 		
 		TweenTitle();
 		
@@ -327,9 +342,9 @@ public class LevelFail : MonoBehaviour {
 		
 		blueDiamond.text=": "+(PlayerPrefs.GetInt("BlueDia").ToString());
 		redDiamond.text=": "+(PlayerPrefs.GetInt("RedDia").ToString());
-		// Each red and each blue gem adds 10 here, e.g. 3 red, 2 blue and a stored 50 give 30 + 20
-		// + 50 = 100. The sum is written back, so every run adds the current gem counts again.
-		int tot=( PlayerPrefs.GetInt("RedDia")*10 + PlayerPrefs.GetInt("BlueDia")*10 + PlayerPrefs.GetInt("TotalScore"));
+		// Red gems are worth 10 and blue 100 here too, e.g. 3 red, 2 blue and a stored 50 give 30 +
+		// 200 + 50 = 280. The sum is written back, so every run adds the current gem counts again.
+		int tot=( PlayerPrefs.GetInt("RedDia")*10 + PlayerPrefs.GetInt("BlueDia")*100 + PlayerPrefs.GetInt("TotalScore"));
 		totalScore.text="TOTAL SCORE : "+tot.ToString();
 		PlayerPrefs.SetInt("TotalScore", tot);
 		redDiamond.transform.position=redDiaPos;

@@ -12,6 +12,9 @@ using Xunit;
 public class GameTests
 {
 	const string MenuPlay = "click 650 520", MenuBack = "click 250 520", Level1 = "click 250 220", Level2 = "click 450 220";
+	const string ResultPlay = "click 1040 420", ResultHome = "click 250 420", RateMe = "click 100 560";
+	const string PauseHome = "click 200 600", PauseRetry = "click 600 665", PauseClose = "click 1180 750";
+	static readonly string[] Gems = { "enter NewDiamondR", "enter NewDiamondR", "enter NewDiamondR", "enter NewDiamondB", "enter NewDiamondB" };
 
 	public GameTests ()
 	{
@@ -145,5 +148,103 @@ public class GameTests
 		Program.Boot ();
 		Assert.Equal (0f, AudioListener.volume);
 		Assert.Equal ("Sound OFF", Get<GUIText> ("soundText").text);
+	}
+
+	static LevelFail Result ()
+	{
+		return Get<LevelFail> ("LevelFail");
+	}
+
+	[Fact]
+	public void DestinationCompletesTheLevelAndOpensTheNext ()
+	{
+		PlayLevel1 ();
+		Do ("enter Desty");
+		Assert.Equal ("LCom", PlayerPrefs.GetString ("LevelStatus"));
+		Assert.Equal ("false", PlayerPrefs.GetString ("isLockLevel2"));
+		Do ("wait 1");
+		Assert.Equal ("LEVEL COMPLETE", Result ().SelectLevelText.text);
+		Assert.True (Result ().levelComObj.activeInHierarchy);
+		Assert.False (Result ().levelFailObj.activeInHierarchy);
+		Do (ResultPlay, "wait 1");
+		Assert.Equal ("normalBtnTexture", Result ().level [2].texture.name);
+		Assert.Equal ("ButtonLock", Result ().level [3].texture.name);
+	}
+
+	[Fact]
+	public void LastLevelCompletedWinsTheGame ()
+	{
+		Do ("wait 1");
+		PlayerPrefs.SetString ("isLockLevel10", "false");
+		Do (MenuPlay, "wait 1", "click 1020 80", "wait 7.2", "enter Desty", "wait 0.1");
+		Assert.Equal ("GAME WIN", Result ().SelectLevelText.text);
+		Assert.True (Result ().levelWinObj.activeInHierarchy);
+		Assert.False (Result ().levelComObj.activeInHierarchy);
+	}
+
+	[Fact]
+	public void FailTriggerFailsTheLevelAndCountsItsGems ()
+	{
+		PlayLevel1 ();
+		Do (Gems);
+		Do ("enter FailTrigger", "wait 0.1");
+		Assert.Equal ("LFail", PlayerPrefs.GetString ("LevelStatus"));
+		Assert.Equal ("LEVEL FAIL", Result ().SelectLevelText.text);
+		Assert.True (Result ().levelFailObj.activeInHierarchy);
+		Assert.Equal ("TOTAL SCORE : 230", Result ().totalScore.text);
+	}
+
+	[Fact]
+	public void GemsAddUpAcrossLevels ()
+	{
+		PlayLevel1 ();
+		Do (Gems);
+		Assert.Null (GameObject.Find ("NewDiamondR"));
+		Do ("enter Desty", "wait 0.1");
+		Assert.Equal (": 3", Result ().redDiamond.text);
+		Assert.Equal (": 2", Result ().blueDiamond.text);
+		Assert.Equal ("TOTAL SCORE : 230", Result ().totalScore.text);
+		Do ("wait 1", ResultPlay, "wait 1", Level2, "wait 3.2", "enter NewDiamondR", "enter Desty", "wait 0.1");
+		Assert.Equal (": 1", Result ().redDiamond.text);
+		Assert.Equal (": 0", Result ().blueDiamond.text);
+		Assert.Equal ("TOTAL SCORE : 240", Result ().totalScore.text);
+	}
+
+	[Fact]
+	public void PausePageClosesRetriesAndGoesHome ()
+	{
+		PlayLevel1 ();
+		Do ("key Escape");
+		Assert.Equal (0f, Time.timeScale);
+		Assert.NotNull (GameObject.Find ("PausePage"));
+		Do (PauseClose);
+		Assert.Equal (1f, Time.timeScale);
+		Assert.Null (GameObject.Find ("PausePage"));
+		Do ("key Escape", PauseRetry);
+		Assert.NotNull (GameObject.Find ("Loading"));
+		Assert.Equal (1f, Time.timeScale);
+		Do ("wait 3.2", "key Escape", PauseHome);
+		Assert.NotNull (GameObject.Find ("MenuManager"));
+		Assert.Equal (1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void ResultScreenButtonsAndRateMeFromLevel4 ()
+	{
+		Do ("wait 1");
+		PlayerPrefs.SetString ("isLockLevel3", "false");
+		PlayerPrefs.SetString ("isLockLevel4", "false");
+		Do (MenuPlay, "wait 1", "click 640 220", "wait 6.2", "enter Desty");
+		Assert.Contains ("LoadJAdFullScreen", Output ("wait 1"));
+		Assert.False (Result ().rateBtn.gameObject.activeInHierarchy);
+		Assert.DoesNotContain ("OpenURL", Output (RateMe));
+		Do (ResultPlay, "wait 1");
+		Assert.Equal ("HOME", Result ().playText.text);
+		Assert.Equal (0.07f, Result ().level [1].transform.position.y);
+		Do ("click 830 220", "wait 5.2", "enter Desty", "wait 1");
+		Assert.True (Result ().rateBtn.gameObject.activeInHierarchy);
+		Assert.Contains ("OpenURL market://details", Output (RateMe));
+		Do (ResultPlay, "wait 1", ResultHome);
+		Assert.NotNull (GameObject.Find ("MenuManager"));
 	}
 }
