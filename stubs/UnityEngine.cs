@@ -66,6 +66,11 @@ namespace UnityEngine
 		{
 			return gameObject.GetComponent<T> ();
 		}
+
+		public override string ToString ()
+		{
+			return gameObject.name;
+		}
 	}
 
 	/// <summary>
@@ -411,7 +416,7 @@ namespace UnityEngine
 	/// </summary>
 	public static class Engine
 	{
-		public const float FrameTime = 0.02f;
+		internal const float FrameTime = 0.02f;
 		internal const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
 		internal class Timer
@@ -509,7 +514,7 @@ namespace UnityEngine
 				behaviour.started = true;
 				Call (behaviour, "Start");
 			}
-			foreach (MonoBehaviour behaviour in running.Where (b => !b.destroyed))
+			foreach (MonoBehaviour behaviour in running)
 				Call (behaviour, "Update");
 			foreach (Timer timer in invokes.Where (Due).OrderBy (t => t.due).ToArray ()) {
 				invokes.Remove (timer);
