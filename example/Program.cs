@@ -75,11 +75,12 @@ public static class Program
 		case "enter":
 		case "exit":
 			GameObject player = GameObject.FindWithTag ("Player");
-			if (player == null || GameObject.Find (w [1]) == null) {
+			GameObject target = GameObject.Find (w [1]);
+			if (player == null || target == null) {
 				Console.WriteLine ("no player or no " + w [1] + " here");
 				break;
 			}
-			GameObject.Find (w [1]).SendMessage (w [0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", player.GetComponent<Collider> ());
+			target.SendMessage (w [0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", player.GetComponent<Collider> ());
 			Engine.Frame ();
 			break;
 		case "move":

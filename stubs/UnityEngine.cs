@@ -509,7 +509,7 @@ namespace UnityEngine
 		public static void Frame ()
 		{
 			clock += Time.deltaTime;
-			MonoBehaviour[] running = behaviours.Where (b => !b.destroyed && b.gameObject.activeInHierarchy).ToArray ();
+			MonoBehaviour[] running = behaviours.Where (b => b.gameObject.activeInHierarchy).ToArray ();
 			foreach (MonoBehaviour behaviour in running.Where (b => !b.started)) {
 				behaviour.started = true;
 				Call (behaviour, "Start");
