@@ -469,7 +469,8 @@ public class LevelFail : MonoBehaviour {
 						leaderGui.GetScreenRect().width, 
 						leaderGui.GetScreenRect().height/2).Contains(Input.mousePosition)&& Input.GetMouseButtonDown(0))
 		{	
-			GameObject.Find("AdController").SendMessage("ShowLeaderBoard");
+			if(GameObject.Find("AdController"))
+				GameObject.Find("AdController").SendMessage("ShowLeaderBoard");
 			
 		}
 		
@@ -479,7 +480,8 @@ public class LevelFail : MonoBehaviour {
 						achGui.GetScreenRect().height/2).Contains(Input.mousePosition)&& Input.GetMouseButtonDown(0))
 		{	
 			Debug.Log("Achievement click");
-			GameObject.Find("AdController").SendMessage("ShowAchievement");
+			if(GameObject.Find("AdController"))
+				GameObject.Find("AdController").SendMessage("ShowAchievement");
 		}
 		
 		if(new Rect(rateBtn.GetScreenRect().x, 

@@ -51,7 +51,7 @@ public class PausePage : MonoBehaviour
 			Time.timeScale = 1;
 		}
 		
-		if (new Rect (retryText.GetScreenRect ().x, retryText.GetScreenRect ().y + retryText.GetScreenRect ().height / 2, retryText.GetScreenRect ().width, retryText.GetScreenRect ().height / 2).Contains (Input.mousePosition) && Input.GetMouseButtonDown (0)) {
+		if (new Rect (RetryBtn.GetScreenRect ().x, RetryBtn.GetScreenRect ().y + RetryBtn.GetScreenRect ().height / 2, RetryBtn.GetScreenRect ().width, RetryBtn.GetScreenRect ().height / 2).Contains (Input.mousePosition) && Input.GetMouseButtonDown (0)) {
 			
 			Application.LoadLevel ("Loading");
 			// Clears the same flag that MenuManager.Start clears before a level is chosen.

@@ -13,7 +13,7 @@ public class GameTests
 {
 	const string MenuPlay = "click 650 520", MenuBack = "click 250 520", Level1 = "click 250 220", Level2 = "click 450 220";
 	const string ResultPlay = "click 1040 420", ResultHome = "click 250 420", RateMe = "click 100 560";
-	const string PauseHome = "click 200 600", PauseRetry = "click 600 665", PauseClose = "click 1180 750";
+	const string PauseHome = "click 200 600", PauseRetry = "click 600 600", PauseClose = "click 1180 750";
 	static readonly string[] Gems = { "enter NewDiamondR", "enter NewDiamondR", "enter NewDiamondR", "enter NewDiamondB", "enter NewDiamondB" };
 
 	public GameTests ()
@@ -95,6 +95,9 @@ public class GameTests
 		Assert.Contains ("OpenMoreGame", asked);
 		new GameObject ("MoreGameP");
 		Assert.DoesNotContain ("ShowLeaderBoard", Output ("click 600 200"));
+		GameObject.Destroy (GameObject.Find ("MoreGameP"));
+		GameObject.Destroy (GameObject.Find ("AdController"));
+		Do ("wait 0.1", "click 600 200", "click 1000 200");
 	}
 
 	[Fact]
@@ -238,6 +241,8 @@ public class GameTests
 		Assert.Contains ("LoadJAdFullScreen", Output ("wait 1"));
 		Assert.False (Result ().rateBtn.gameObject.activeInHierarchy);
 		Assert.DoesNotContain ("OpenURL", Output (RateMe));
+		GameObject.Destroy (GameObject.Find ("AdController"));
+		Do ("wait 0.1", "click 600 50", "click 1000 50");
 		Do (ResultPlay, "wait 1");
 		Assert.Equal ("HOME", Result ().playText.text);
 		Assert.Equal (0.07f, Result ().level [1].transform.position.y);
