@@ -95,9 +95,6 @@ public class GameTests
 		Assert.Contains ("OpenMoreGame", asked);
 		new GameObject ("MoreGameP");
 		Assert.DoesNotContain ("ShowLeaderBoard", Output ("click 600 200"));
-		GameObject.Destroy (GameObject.Find ("MoreGameP"));
-		GameObject.Destroy (GameObject.Find ("AdController"));
-		Do ("wait 0.1", "click 600 200", "click 1000 200");
 	}
 
 	[Fact]
@@ -241,8 +238,6 @@ public class GameTests
 		Assert.Contains ("LoadJAdFullScreen", Output ("wait 1"));
 		Assert.False (Result ().rateBtn.gameObject.activeInHierarchy);
 		Assert.DoesNotContain ("OpenURL", Output (RateMe));
-		GameObject.Destroy (GameObject.Find ("AdController"));
-		Do ("wait 0.1", "click 600 50", "click 1000 50");
 		Do (ResultPlay, "wait 1");
 		Assert.Equal ("HOME", Result ().playText.text);
 		Assert.Equal (0.07f, Result ().level [1].transform.position.y);
