@@ -135,10 +135,10 @@ public class LevelFail : MonoBehaviour {
 	void SetMenu (){
 		GuiTextureSizer(TitleGui, 802, 306);
 		GuiTextureSizer(PlayGui, 220, 220);
-		GuiTextureSizer(soundGui, 331.25f, 157*1f);
-		GuiTextureSizer(leaderGui, 331.25f, 157*1f);
-		GuiTextureSizer(achGui, 331.25f, 157*1f);
-		GuiTextureSizer(rateBtn, 198.75f, 157*1f);
+		GuiTextureSizer(soundGui, 331.25f, 157);
+		GuiTextureSizer(leaderGui, 331.25f, 157);
+		GuiTextureSizer(achGui, 331.25f, 157);
+		GuiTextureSizer(rateBtn, 198.75f, 157);
 		
 		bg.pixelInset=new Rect(0,0,Screen.width, Screen.height);
 		TitleGui.transform.position=titleGuiPos;
@@ -237,12 +237,12 @@ public class LevelFail : MonoBehaviour {
 		// "true". Level 1 is never locked.
 		if(PlayerPrefs.GetString("isLockLevel"+i.ToString())=="true" && i!=1)
 		{
-			level[i].GetComponent<GUITexture>().texture=lockTexture;
-			levelText[i].text=string.Empty;;
+			level[i].texture=lockTexture;
+			levelText[i].text=string.Empty;
 		}
 		else
 		{
-			level[i].GetComponent<GUITexture>().texture=normalBtnTexture;
+			level[i].texture=normalBtnTexture;
 			levelText[i].text="  "+i.ToString();
 		}
 	}
@@ -385,7 +385,6 @@ public class LevelFail : MonoBehaviour {
 	}
 	
 	void ButtonClick(){
-		Vector3 gettouch=new Vector3(Input.mousePosition.x, Input.mousePosition.y, Input.mousePosition.z); 
 		// Only the half of the button from its vertical midpoint up accepts a press. The PLAY
 		// branch acts only once the spring tween toward 0.725 has passed x 0.38, so presses during
 		// the slide-in are ignored.
@@ -450,7 +449,7 @@ public class LevelFail : MonoBehaviour {
 						level[i].GetScreenRect().y + level[i].GetScreenRect().height/2,
 						level[i].GetScreenRect().width, 
 						level[i].GetScreenRect().height/2);
-				if(pressRect.Contains(gettouch) && Input.GetMouseButtonDown(0))
+				if(pressRect.Contains(Input.mousePosition) && Input.GetMouseButtonDown(0))
 				{
 					//play sound
 					AudioSource.PlayClipAtPoint(Resources.Load("ButtonClick") as AudioClip, GameObject.FindWithTag("MainCamera").transform.position);

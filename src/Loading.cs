@@ -46,7 +46,7 @@ public class Loading : MonoBehaviour {
         for (int i = 0; i < 20; i++)
         {
             yield return new WaitForSeconds(.2f);
-            LoadingText.text = LoadingText.text.ToString() + ".";
+            LoadingText.text = LoadingText.text + ".";
         }
         yield return new WaitForSeconds(1f);
         LoadingText.text = "Loading";

@@ -150,7 +150,7 @@ public class MenuManager : MonoBehaviour {
 			{
 				// Level 7 takes level 1's x plus 0.15, which is 0.27. So levels 7 to 10 line up
 				// under levels 2 to 5.
-				level[i].transform.position = new Vector3(level[i-6].transform.position.x + + 0.15f,-.11f,3);
+				level[i].transform.position = new Vector3(level[i-6].transform.position.x + 0.15f,-.11f,3);
 			}
 			CheckLock(i);
 			}
@@ -183,7 +183,7 @@ public class MenuManager : MonoBehaviour {
 			}
 			else 
 			{
-				level[i].transform.position = new Vector3(level[i-6].transform.position.x + + 0.15f,-.11f,3);
+				level[i].transform.position = new Vector3(level[i-6].transform.position.x + 0.15f,-.11f,3);
 				
 			}
 		
@@ -201,12 +201,12 @@ public class MenuManager : MonoBehaviour {
 	{
 		if(PlayerPrefs.GetString("isLockLevel" + i.ToString()) == "true" && i != 1 )
 		{
-			level[i].GetComponent<GUITexture>().texture = lockTexture;
+			level[i].texture = lockTexture;
 			levelText[i].text = string.Empty;
 		}
 		else
 		{
-			level[i].GetComponent<GUITexture>().texture = normalBtnTexture;
+			level[i].texture = normalBtnTexture;
 			levelText[i].text =  "  " + i.ToString();
 		}
 		
