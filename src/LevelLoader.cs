@@ -1,13 +1,13 @@
 using UnityEngine;
 
-/// <summary>
-/// Static, so the value outlives this object and carries across scene loads. Other code can poll it
-/// to know when the loading screen has finished.
-/// </summary>
 public class LevelLoader : MonoBehaviour {
+	/// <summary>
+	/// Static, so the value outlives this object and carries across scene loads. Other code can poll it
+	/// to know when the loading screen has finished.
+	/// </summary>
 	public static bool islevelLoaded ; 
-	// Use this for initialization
 	float timeToLoadLevel ;
+	// Use this for initialization
 	void Start () {
 		LoadLevelByTime();
 		// Invoke only fires after timeToLoadLevel seconds, so resetting the flag on the next line
@@ -134,7 +134,7 @@ public class LevelLoader : MonoBehaviour {
 			Destroy (oldObj);
 		}
 	}
-	void LoadMeze()
+	void LoadMaze()
 	{
 		if (GameObject.Find ("maze")) {
 			GameObject oldObj =GameObject.Find("maze");
@@ -251,7 +251,7 @@ public class LevelLoader : MonoBehaviour {
 			Destroy (oldObj);
 		}
 	}
-	void LoadMazeLefts()
+	void LoadMazeLifts()
 	{
 		if (GameObject.Find ("MazeZMove")) {
 			GameObject oldObj =GameObject.Find("MazeZMove");
@@ -275,11 +275,11 @@ public class LevelLoader : MonoBehaviour {
 		LoadDiamondBlue();
 		LoadFenceFull();
 		LoadFenceHalf();
-		LoadMeze();
+		LoadMaze();
 		LoadColliders();
 		LoadObstacal();
 		LoadDestination();
 		LoadPlayer();
-		LoadMazeLefts();
+		LoadMazeLifts();
 	}
 }
