@@ -495,15 +495,15 @@ public class LevelFail : MonoBehaviour {
 	
 		
 	
-	void GuiTextureSizer(GUITexture guitextureName, float textureWidth, float textureHeight)
+	void GuiTextureSizer(GUITexture guiTexture, float textureWidth, float textureHeight)
 	{
 		// Sizes are given in pixels of a 1280x800 layout and scaled to the screen, e.g. 220 wide
 		// on a 1920-pixel screen gives 1920 * 220 / 1280 = 330.
-		guitextureName.pixelInset=new Rect(0, 0, Screen.width*(textureWidth/buildTexPageWidth), Screen.height*(textureHeight/buildTexPageHeight));
+		guiTexture.pixelInset=new Rect(0, 0, Screen.width*(textureWidth/buildTexPageWidth), Screen.height*(textureHeight/buildTexPageHeight));
 	}
 	
-	void GuiTextureSizerWithPixels(float valx, float valy, GUITexture guitextureName, float textureWidth, float textureHeight)
+	void GuiTextureSizerWithPixels(float valx, float valy, GUITexture guiTexture, float textureWidth, float textureHeight)
 	{
-		guitextureName.pixelInset=new Rect(valx, valy, Screen.width*(textureWidth/buildTexPageWidth), Screen.height*(textureHeight/buildTexPageHeight));
+		guiTexture.pixelInset=new Rect(valx, valy, Screen.width*(textureWidth/buildTexPageWidth), Screen.height*(textureHeight/buildTexPageHeight));
 	}
 }

@@ -63,9 +63,9 @@ public class Loading : MonoBehaviour {
     /// <summary>
     /// Sizes are relative to a 1280x800 layout: 802x306 on 1920x1080 becomes 1203x413.1.
     /// </summary>
-    void GuiTextureSizer(GUITexture guitextureName, float textureWidth, float textureHeight)
+    void GuiTextureSizer(GUITexture guiTexture, float textureWidth, float textureHeight)
     {
-        guitextureName.pixelInset = new Rect(
+        guiTexture.pixelInset = new Rect(
                                         0,
                                         0,
                                         Screen.width * (textureWidth / buildTexPageWidth),
@@ -73,9 +73,9 @@ public class Loading : MonoBehaviour {
                                     );
 
     }
-    void GuiTextureSizerWithPixels(float valx, float valy, GUITexture guitextureName, float textureWidth, float textureHeight)
+    void GuiTextureSizerWithPixels(float valx, float valy, GUITexture guiTexture, float textureWidth, float textureHeight)
     {
-        guitextureName.pixelInset = new Rect(
+        guiTexture.pixelInset = new Rect(
                                         valx,
                                         valy,
                                         Screen.width * (textureWidth / buildTexPageWidth),

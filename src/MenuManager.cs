@@ -341,17 +341,17 @@ public class MenuManager : MonoBehaviour {
 	
 	}
 	
-	void GuiTextureSizer(GUITexture guitextureName , float textureWidth, float textureHeight)
+	void GuiTextureSizer(GUITexture guiTexture , float textureWidth, float textureHeight)
 	
 	    { 
-			guitextureName.pixelInset=new Rect(0,0,
+			guiTexture.pixelInset=new Rect(0,0,
 				Screen.width * ( textureWidth/buildTexPageWidth), 
 				Screen.height * ( textureHeight/buildTexPageHeight ) );
 
 		}
 	
-	void GuiTextureSizerWithPixels(float valx,float valy ,GUITexture guitextureName, float textureWidth, float textureHeight)
-	{guitextureName.pixelInset=new Rect(valx,valy,
+	void GuiTextureSizerWithPixels(float valx,float valy ,GUITexture guiTexture, float textureWidth, float textureHeight)
+	{guiTexture.pixelInset=new Rect(valx,valy,
 		Screen.width * ( textureWidth/buildTexPageWidth), 
 		Screen.height * ( textureHeight/buildTexPageHeight ) );
 
