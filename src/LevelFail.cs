@@ -468,8 +468,8 @@ public class LevelFail : MonoBehaviour {
 						leaderGui.GetScreenRect().width, 
 						leaderGui.GetScreenRect().height/2).Contains(Input.mousePosition)&& Input.GetMouseButtonDown(0))
 		{	
-			if(GameObject.Find("AdController"))
-				GameObject.Find("AdController").SendMessage("ShowLeaderBoard");
+			if(adController)
+				adController.SendMessage("ShowLeaderBoard");
 			
 		}
 		
@@ -479,8 +479,8 @@ public class LevelFail : MonoBehaviour {
 						achGui.GetScreenRect().height/2).Contains(Input.mousePosition)&& Input.GetMouseButtonDown(0))
 		{	
 			Debug.Log("Achievement click");
-			if(GameObject.Find("AdController"))
-				GameObject.Find("AdController").SendMessage("ShowAchievement");
+			if(adController)
+				adController.SendMessage("ShowAchievement");
 		}
 		
 		if(new Rect(rateBtn.GetScreenRect().x, 

@@ -303,15 +303,15 @@ public class MenuManager : MonoBehaviour {
 		if(new Rect(leaderGui.GetScreenRect().x,leaderGui.GetScreenRect().y + leaderGui.GetScreenRect().height/2,leaderGui.GetScreenRect().width,leaderGui.GetScreenRect().height/2).Contains(Input.mousePosition) && Input.GetMouseButtonDown(0))
 		{
 			
-			if(GameObject.Find("AdController"))
-				GameObject.Find("AdController").SendMessage("ShowLeaderBoard");
+			if(adController)
+				adController.SendMessage("ShowLeaderBoard");
 		}
 		
 		if(new Rect(achGui.GetScreenRect().x,achGui.GetScreenRect().y + achGui.GetScreenRect().height/2,achGui.GetScreenRect().width,achGui.GetScreenRect().height/2).Contains(Input.mousePosition) && Input.GetMouseButtonDown(0))
 		{
 			
-			if(GameObject.Find("AdController"))
-				GameObject.Find("AdController").SendMessage("ShowAchievement");
+			if(adController)
+				adController.SendMessage("ShowAchievement");
 		}
 		
 		if(moreGame.GetScreenRect().Contains(Input.mousePosition) && Input.GetMouseButtonDown(0))
